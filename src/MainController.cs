@@ -1,0 +1,118 @@
+using UnityEngine;
+using System.Collections;
+
+/// <summary>
+/// Tapping game: for 10 seconds each tap adds 1, the value drains while tapping goes on, and the
+/// result is graded in steps of 10.
+/// </summary>
+public class MainController : MonoBehaviour {
+	public UISprite timerValueSprite;
+	public UISprite earthQuakeValueSprite;
+	public float timerValue;
+	public float earthquakeValue;
+	bool isPushing;
+	bool startClicked;
+	bool isRunning = true;
+	public TweenPosition startButton;
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		if(startClicked){
+			// Counts down by fixedDeltaTime instead of deltaTime, so the time depends on frame
+			// rate.
+			timerValue -= Time.fixedDeltaTime; 
+			// The fill runs from 1 to 0 over the 10-second countdown.
+			timerValueSprite.fillAmount = timerValue/10;
+			if(timerValue<0 && isRunning)
+			{
+				StartCoroutine(playAnimations());
+			}
+			else if(isPushing)
+			{
+				if(earthquakeValue > 0)
+				{
+					earthquakeValue-=Time.fixedDeltaTime*5;
+					// The bar is full at a value of 100.
+					earthQuakeValueSprite.fillAmount = earthquakeValue/100;
+				}
+			}
+		}
+		else
+		{	
+			timerValue = 10;
+		}
+	}
+	
+	public void addValueToEarthquake()
+	{
+		if(timerValue > 0)
+		{
+			isPushing = true;
+			earthquakeValue ++;
+		}
+	}
+	
+	public void startGame() {
+		startClicked = true;
+		isRunning = true;
+	}
+	IEnumerator playAnimations()
+	{
+		// The bands are exclusive at both ends, so exact multiples of 10, and 60 to 70, log
+		// nothing.
+		if(earthquakeValue>0 && earthquakeValue <10)
+		{
+			Debug.Log("1 Degree");
+		}
+		else if(earthquakeValue>10 && earthquakeValue <20)
+		{
+			Debug.Log("2 Degree");
+		}
+		else if(earthquakeValue>20 && earthquakeValue <30)
+		{
+			Debug.Log("3 Degree");
+		}
+		else if(earthquakeValue>30 && earthquakeValue <40)
+		{
+			Debug.Log("4 Degree");
+		}
+		else if(earthquakeValue>40 && earthquakeValue <50)
+		{
+			Debug.Log("5 Degree");
+		}
+		else if(earthquakeValue>50 && earthquakeValue <60)
+		{
+			Debug.Log("6 Degree");
+		}
+		else if(earthquakeValue>70 && earthquakeValue <80)
+		{
+			Debug.Log("8 Degree");
+		}
+		else if(earthquakeValue>80 && earthquakeValue <90)
+		{
+			Debug.Log("9 Degree");
+		}
+		else if(earthquakeValue>90 && earthquakeValue <100)
+		{
+			Debug.Log("19 Degree");
+		}
+		yield return new WaitForSeconds(0.1f);
+		resetGame();
+	}
+	public void resetGame()
+	{
+		startButton.PlayForward();
+		isPushing = false;
+		isRunning = false;
+		startClicked = false;
+		timerValue = 10;
+		// The score is reduced only slightly here, not cleared, so it carries over into the next
+		// round.
+		earthquakeValue -= Time.fixedDeltaTime*5;				
+		earthQuakeValueSprite.fillAmount = earthquakeValue/100;
+	}
+}
