@@ -143,7 +143,7 @@ public class CountryDetection : MonoBehaviour {
 
 		continentName = countryData.GetContinentName(useCountryCode);
 		countryName = countryData.GetCountryName(useCountryCode);
-		flagTexture = null;
+		flagTexture = Resources.Load(flagPath + useCountryCode, typeof(Texture2D)) as Texture2D;
 		// Success needs a known continent and name and a real code; "XX" never counts as success.
 		if(continentName != String.Empty && countryName != String.Empty && countryCode != String.Empty && countryCode != "XX") {
 			return true;	

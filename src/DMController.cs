@@ -81,7 +81,7 @@ public class DMController : MonoBehaviour
 		int seconds = (int)timer - hours * 3600 - minutes * 60;
 		string mySeconds = seconds.ToString ();
 		Debug.Log (mySeconds);
-		string myTimer = string.Format ("{0:00}:{1:00}:{2:00}", myHours, myMinutes, mySeconds);
+		string myTimer = string.Format ("{0:00}:{1:00}:{2:00}", hours, minutes, seconds);
 		// The server must rebuild this exact concatenation order, with the key appended, and use
 		// the same Timer string that is sent. Any change to field order or formatting breaks
 		// verification.

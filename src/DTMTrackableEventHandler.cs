@@ -124,7 +124,7 @@ public class DTMTrackableEventHandler : MonoBehaviour, ITrackableEventHandler
 		}
 
 		foreach (Collider component in colliderComponents) {
-			component.enabled = true;
+			component.enabled = false;
 		}
 
 

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using System.Diagnostics;
+using Stopwatch = System.Diagnostics.Stopwatch;
 
 /// <summary>
 /// Object must subscribe to this twister class.  When entering twister object rotates and exists from last twister Phase if time/velocity is high enough

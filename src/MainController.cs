@@ -22,9 +22,7 @@ public class MainController : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		if(startClicked){
-			// Counts down by fixedDeltaTime instead of deltaTime, so the time depends on frame
-			// rate.
-			timerValue -= Time.fixedDeltaTime; 
+			timerValue -= Time.deltaTime; 
 			// The fill runs from 1 to 0 over the 10-second countdown.
 			timerValueSprite.fillAmount = timerValue/10;
 			if(timerValue<0 && isRunning)
@@ -35,7 +33,7 @@ public class MainController : MonoBehaviour {
 			{
 				if(earthquakeValue > 0)
 				{
-					earthquakeValue-=Time.fixedDeltaTime*5;
+					earthquakeValue-=Time.deltaTime*5;
 					// The bar is full at a value of 100.
 					earthQuakeValueSprite.fillAmount = earthquakeValue/100;
 				}
@@ -62,43 +60,46 @@ public class MainController : MonoBehaviour {
 	}
 	IEnumerator playAnimations()
 	{
-		// The bands are exclusive at both ends, so exact multiples of 10, and 60 to 70, log
-		// nothing.
+		// One degree per 10 points; 90 and above is the top degree.
 		if(earthquakeValue>0 && earthquakeValue <10)
 		{
 			Debug.Log("1 Degree");
 		}
-		else if(earthquakeValue>10 && earthquakeValue <20)
+		else if(earthquakeValue>=10 && earthquakeValue <20)
 		{
 			Debug.Log("2 Degree");
 		}
-		else if(earthquakeValue>20 && earthquakeValue <30)
+		else if(earthquakeValue>=20 && earthquakeValue <30)
 		{
 			Debug.Log("3 Degree");
 		}
-		else if(earthquakeValue>30 && earthquakeValue <40)
+		else if(earthquakeValue>=30 && earthquakeValue <40)
 		{
 			Debug.Log("4 Degree");
 		}
-		else if(earthquakeValue>40 && earthquakeValue <50)
+		else if(earthquakeValue>=40 && earthquakeValue <50)
 		{
 			Debug.Log("5 Degree");
 		}
-		else if(earthquakeValue>50 && earthquakeValue <60)
+		else if(earthquakeValue>=50 && earthquakeValue <60)
 		{
 			Debug.Log("6 Degree");
 		}
-		else if(earthquakeValue>70 && earthquakeValue <80)
+		else if(earthquakeValue>=60 && earthquakeValue <70)
+		{
+			Debug.Log("7 Degree");
+		}
+		else if(earthquakeValue>=70 && earthquakeValue <80)
 		{
 			Debug.Log("8 Degree");
 		}
-		else if(earthquakeValue>80 && earthquakeValue <90)
+		else if(earthquakeValue>=80 && earthquakeValue <90)
 		{
 			Debug.Log("9 Degree");
 		}
-		else if(earthquakeValue>90 && earthquakeValue <100)
+		else if(earthquakeValue>=90)
 		{
-			Debug.Log("19 Degree");
+			Debug.Log("10 Degree");
 		}
 		yield return new WaitForSeconds(0.1f);
 		resetGame();

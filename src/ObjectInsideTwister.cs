@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using System.Diagnostics;
+using Stopwatch = System.Diagnostics.Stopwatch;
 
 
 /// <summary>

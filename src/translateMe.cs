@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Moves the object between two points by a Lerp factor of startTime times duration.
+/// Moves the object from valueIn to valueOut over duration seconds, starting at Start.
 /// </summary>
 public class translateMe : MonoBehaviour {
 
@@ -12,12 +12,11 @@ public class translateMe : MonoBehaviour {
 
 	void Start () {
 		// Set timer for Lerp function.
-		startTime = Time.fixedDeltaTime;
+		startTime = Time.time;
 	}
 
 	void FixedUpdate () {		
-		// Lerp clamps the factor to 0..1; startTime never changes, so the position is fixed after
-		// the first step.
-		transform.position = Vector3.Lerp(valueIn, valueOut, startTime * duration);
+		// Lerp clamps the factor to 0..1, so the object stays at valueOut once duration has passed.
+		transform.position = Vector3.Lerp(valueIn, valueOut, (Time.time - startTime) / duration);
 	}
 }

@@ -31,7 +31,7 @@ public enum FalloffModes {
 }
 
 public enum LimitVelocityModes {
-	Immediate = 0,
+	Clamp = 0,
 	Ease = 1,
 }
 

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// A mask listed by a ForceManager.
+/// </summary>
+public class ForceMask : MonoBehaviour {
+}
