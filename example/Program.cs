@@ -47,7 +47,7 @@ namespace Example
 					Vector2 from = finger, to = new Vector2(F(w[1]), F(w[2]));
 					int steps = Math.Max(1, (int)((w.Length > 3 ? F(w[3]) : Frame) / Frame));
 					for (int i = 1; i <= steps; i++) {
-						Vector2 p = Vector2.Lerp(from, to, (float)i / steps);
+						Vector2 p = Vector3.Lerp(from, to, (float)i / steps);
 						Touch(p.x, p.y, TouchPhase.Moved);
 					}
 					return;

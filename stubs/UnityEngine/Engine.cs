@@ -32,6 +32,9 @@ namespace UnityEngine
 
 		public static void RegisterScene(string name, Action build) { scenes[name] = build; }
 
+		/// <summary>The components of a type on the scene's active objects.</summary>
+		public static T[] FindAll<T>() { return objects.Where(go => go.activeInHierarchy).SelectMany(go => go.components.OfType<T>()).ToArray(); }
+
 		/// <summary>Builds a prefab: objects made inside build are kept out of the scene until instantiated.</summary>
 		public static GameObject Prefab(Func<GameObject> build) {
 			buildingPrefab = true;
@@ -45,6 +48,7 @@ namespace UnityEngine
 			pendingScene = null; quit = false; frame = 0; fixedClock = 0;
 			Time.time = Time.realtimeSinceStartup = 0; Time.timeScale = 1; Time.deltaTime = 0;
 			Application.loadedLevelName = null;
+			ClearInput();
 		}
 
 		/// <summary>Loads a scene at once, as the engine loads the first scene.</summary>
