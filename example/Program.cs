@@ -71,6 +71,8 @@ namespace Example
 					GameObject target = GameObject.Find(w[1]);
 					GameObject sender = w.Length > 3 ? GameObject.Find(w[3]) : target;
 					if (target == null) { Console.WriteLine("? no object " + w[1]); return; }
+					UIToggle toggle = sender != null ? sender.GetComponent<UIToggle>() : null;
+					if (toggle != null) toggle.value = !toggle.value;
 					target.SendMessage(w[2], sender, SendMessageOptions.DontRequireReceiver);
 					break;
 				}

@@ -60,7 +60,7 @@ public class MainController : MonoBehaviour {
 	}
 	IEnumerator playAnimations()
 	{
-		// One degree per 10 points; 90 and above is the top degree.
+		// One degree per 10 points, from 1 below 10 to 10 from 90 to 100.
 		if(earthquakeValue>0 && earthquakeValue <10)
 		{
 			Debug.Log("1 Degree");
@@ -97,7 +97,7 @@ public class MainController : MonoBehaviour {
 		{
 			Debug.Log("9 Degree");
 		}
-		else if(earthquakeValue>=90)
+		else if(earthquakeValue>=90 && earthquakeValue <100)
 		{
 			Debug.Log("10 Degree");
 		}
