@@ -80,7 +80,7 @@ namespace Example
 			Cam("UICamera2", "NGUICamera2", new Vector3(0, 0, -2000), true);
 			GameObject fader = Obj("fader");
 			Add<UISprite>(fader);
-			Tween<TweenAlpha>(fader).from = 0;
+			Add<TweenAlpha>(fader, t => { t.from = 1; t.to = 0; t.duration = 0.5f; });
 			GameObject snap = Obj("snapshot");
 			snap.tag = "snapshot";
 			Add<Renderer>(snap);

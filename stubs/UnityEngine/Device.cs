@@ -212,9 +212,9 @@ namespace UnityEngine
 			catch (Exception e) { return (new byte[0], e.GetBaseException().Message); }
 		}
 
-		// The stand-in waits for the answer when asked whether it is done, so frames stay in step with it.
+		// The stand-in waits for the answer when asked whether it is done or failed, so frames stay in step with it.
 		public bool isDone { get { return request.Wait(TimeSpan.FromSeconds(15)); } }
-		public string error { get { return request.IsCompleted ? request.Result.error : null; } }
+		public string error { get { return isDone ? request.Result.error : null; } }
 		public byte[] bytes { get { return isDone ? request.Result.bytes : new byte[0]; } }
 		public string text { get { return isDone ? System.Text.Encoding.UTF8.GetString(request.Result.bytes) : ""; } }
 		public Texture2D texture { get { return Texture2D.FromPng(bytes, "www"); } }

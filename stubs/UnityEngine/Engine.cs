@@ -163,8 +163,19 @@ namespace UnityEngine
 		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 		public static bool isEditor { get { return false; } }
 		public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
-		/// <summary>The phone's app folder on this machine (settable).</summary>
-		public static string persistentDataPath { get; set; } = Path.Combine(Path.GetTempPath(), "disasters-ar", "files");
+		static string dataPath = Path.Combine(Path.GetTempPath(), "disasters-ar", "files");
+		/// <summary>The phone's app folder on this machine (settable); it exists, as on the phone.</summary>
+		// The phone's /sdcard is a link to /mnt/sdcard; made here when this machine lets it be.
+		static Application() {
+			try {
+				if (!Directory.Exists("/sdcard")) {
+					Directory.CreateDirectory("/mnt/sdcard");
+					Directory.CreateSymbolicLink("/sdcard", "/mnt/sdcard");
+				}
+			}
+			catch (Exception e) { Debug.LogWarning("no /sdcard on this machine: " + e.Message); }
+		}
+		public static string persistentDataPath { get { Directory.CreateDirectory(dataPath); return dataPath; } set { dataPath = value; } }
 		public static string streamingAssetsPath { get; set; } = Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
 
 		public static void LoadLevel(string name) { Engine.RequestLoad(name); }
