@@ -540,6 +540,7 @@ public class GameCtrl : MonoBehaviour {
 		currentIndex++;
 			
 		origin.NextLevel(currentIndex);
+		tornado.AddTornadoElements(currentIndex - 1);
 
 		// If not last button, enable next button
 		if (currentIndex < buttons.Length)
@@ -586,7 +587,6 @@ public class GameCtrl : MonoBehaviour {
 		// Every element dims the sun target by 0.06, so four elements end 0.24 below the starting
 		// intensity.
 		endSunIntensity -= 0.06f;
-		tornado.AddTornadoElements(currentIndex - 1);
 	}
 
     IEnumerator WaitBeforeLoweringSunStop(float tStop)

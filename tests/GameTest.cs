@@ -21,6 +21,7 @@ public abstract class GameTest : IDisposable
 		Prime31.EtceteraAndroid.galleryFolder = Path.Combine(phone, "gallery");
 		Prime31.EtceteraAndroid.shown.Clear();
 		AudioSource.played.Clear();
+		AudioLogic.UnPauseAllAudio();
 		Screen.width = 1080;
 		Screen.height = 1920;
 		Environment.SetEnvironmentVariable("http_proxy", null);
