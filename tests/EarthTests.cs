@@ -115,6 +115,10 @@ public class EarthTests : GameTest
 		Assert.InRange(model.localScale.x, 1.5f, 1.7f);
 		Input("pinch 500 300 0.5");
 		Assert.InRange(model.localScale.x, 0.95f, 1.05f);
+		Input("pinch 100 1000 1");
+		Assert.InRange(model.localScale.magnitude, 3.5f, 3.7f);
+		Input("pinch 1000 100 1");
+		Assert.InRange(model.localScale.magnitude, 0.6f, 0.8f);
 	}
 
 	[Fact]
@@ -127,16 +131,6 @@ public class EarthTests : GameTest
 			Input("press earthquakeGame startGame startButton", "wait 10.5");
 			Assert.Equal(grade == null ? null : "log: " + grade + " Degree", Engine.Log.FirstOrDefault(l => l.EndsWith(" Degree")));
 		}
-	}
-
-	[Fact]
-	public void ZoomStopsAtItsLimits() {
-		Tracked("earthquake");
-		Transform model = GameObject.Find("model").transform;
-		Input("pinch 100 1000 1");
-		Assert.InRange(model.localScale.magnitude, 3.5f, 3.7f);
-		Input("pinch 1000 100 1");
-		Assert.InRange(model.localScale.magnitude, 0.6f, 0.8f);
 	}
 
 	[Fact]
