@@ -23,11 +23,11 @@ namespace UnityEngine
 		public static readonly List<string> Log = new List<string>();
 		/// <summary>Set by Application.Quit.</summary>
 		public static bool quit;
-		/// <summary>Each frame after physics: the physics step of the stand-in (set by Physics.cs).</summary>
+		/// <summary>Each frame after physics: the physics step of the stand-in (Physics.cs).</summary>
 		internal static Action<float> physicsStep = Physics.Step;
 		static partial void ClearInput();
 		internal static Action beginGUI = GUI.Begin, endGUI = GUI.End;
-		/// <summary>Each frame after Update and its coroutines: legacy animations advance (set by Looks.cs).</summary>
+		/// <summary>Each frame after Update and its coroutines: legacy animations advance (Looks.cs).</summary>
 		internal static Action animate = Animation.AdvanceAll;
 
 		public static void RegisterScene(string name, Action build) { scenes[name] = build; }

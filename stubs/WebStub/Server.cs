@@ -149,7 +149,6 @@ namespace WebStub {
 			Console.WriteLine("WebStub listening on 127.0.0.1:" + server.Port);
 			var quit = new ManualResetEventSlim();
 			Console.CancelKeyPress += (s, e) => { e.Cancel = true; quit.Set(); };
-			Task.Run(() => { while (Console.ReadLine() != null) { } quit.Set(); });
 			quit.Wait();
 			server.Stop();
 		}
