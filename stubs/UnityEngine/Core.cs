@@ -26,7 +26,6 @@ namespace UnityEngine
 		public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
 		public static void Destroy(Object obj) { if (obj) Engine.pendingDestroy.Add(obj); }
-		public static void DestroyImmediate(Object obj) { if (obj) obj.DestroyNow(); }
 		internal virtual void DestroyNow() { destroyed = true; }
 
 		public static void DontDestroyOnLoad(Object obj) {
@@ -41,7 +40,6 @@ namespace UnityEngine
 						if (type.IsInstanceOfType(c)) return c;
 			return null;
 		}
-		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
 
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) {
 			GameObject copy = GameObject.Copy((original as GameObject) ?? ((Component)original).gameObject, null);
@@ -49,10 +47,6 @@ namespace UnityEngine
 			copy.transform.rotation = rotation;
 			copy.Register();
 			return original is Component ? copy.GetComponent(original.GetType()) : copy;
-		}
-		public static Object Instantiate(Object original) {
-			Transform t = ((original as GameObject) ?? ((Component)original).gameObject).transform;
-			return Instantiate(original, t.position, t.rotation);
 		}
 	}
 
@@ -125,7 +119,6 @@ namespace UnityEngine
 
 		public Component GetComponent(Type type) { return components.FirstOrDefault(c => type.IsInstanceOfType(c) && c); }
 		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
-		public T[] GetComponents<T>() { return components.OfType<T>().ToArray(); }
 
 		internal IEnumerable<GameObject> Tree(bool includeInactive) {
 			if (!includeInactive && !activeInHierarchy && registered) yield break;
@@ -147,7 +140,6 @@ namespace UnityEngine
 			return Engine.objects.FirstOrDefault(go => go.tag == tag && go.activeInHierarchy && !go.destroyed);
 		}
 		public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
-		public bool CompareTag(string t) { return tag == t; }
 
 		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
@@ -265,7 +257,6 @@ namespace UnityEngine
 
 		public Component GetComponent(Type type) { return gameObjectValue.GetComponent(type); }
 		public T GetComponent<T>() { return gameObjectValue.GetComponent<T>(); }
-		public T[] GetComponents<T>() { return gameObjectValue.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() { return gameObjectValue.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>() { return gameObjectValue.GetComponentsInChildren<T>(false); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return gameObjectValue.GetComponentsInChildren<T>(includeInactive); }
@@ -275,7 +266,6 @@ namespace UnityEngine
 		public void BroadcastMessage(string methodName) { gameObjectValue.BroadcastMessage(methodName); }
 		public void BroadcastMessage(string methodName, SendMessageOptions options) { gameObjectValue.BroadcastMessage(methodName, options); }
 		public void BroadcastMessage(string methodName, object value, SendMessageOptions options) { gameObjectValue.BroadcastMessage(methodName, value, options); }
-		public bool CompareTag(string t) { return gameObjectValue.tag == t; }
 	}
 
 	public class Behaviour : Component
@@ -291,7 +281,6 @@ namespace UnityEngine
 				else if (gameObjectValue.registered && !Engine.loading && gameObjectValue.activeInHierarchy) Activate();
 			}
 		}
-		public bool isActiveAndEnabled { get { return enabledValue && gameObjectValue.activeInHierarchy; } }
 	}
 
 	public class MonoBehaviour : Behaviour
@@ -319,13 +308,7 @@ namespace UnityEngine
 		public void StopCoroutine(string methodName) {
 			foreach (Coroutine c in routines.Where(r => r.methodName == methodName).ToArray()) c.Stop();
 		}
-		public void StopCoroutine(Coroutine routine) { routine?.Stop(); }
 		public void StopAllCoroutines() { foreach (Coroutine c in routines.ToArray()) c.Stop(); }
-		public void Invoke(string methodName, float time) { StartCoroutine(InvokeLater(methodName, time)); }
-		IEnumerator InvokeLater(string methodName, float time) {
-			yield return new WaitForSeconds(time);
-			Engine.Call(this, methodName);
-		}
 	}
 
 	public class YieldInstruction { }
@@ -338,7 +321,6 @@ namespace UnityEngine
 	public class AsyncOperation : YieldInstruction
 	{
 		public bool isDone { get; internal set; }
-		public float progress { get { return isDone ? 1f : 0f; } }
 	}
 
 	public sealed class Coroutine : YieldInstruction
@@ -392,7 +374,6 @@ namespace UnityEngine
 				position = p; rotation = r;
 			}
 		}
-		public void SetParent(Transform p) { parent = p; }
 		public Transform root { get { return parentValue == null ? this : parentValue.root; } }
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
@@ -414,9 +395,8 @@ namespace UnityEngine
 			set { localRotationValue = parentValue == null ? value : Quaternion.Inverse(parentValue.rotation) * value; }
 		}
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-		public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
+		public Vector3 forward { get { return rotation * Vector3.forward; } }
 		public Vector3 up { get { return rotation * Vector3.up; } }
-		public Vector3 right { get { return rotation * Vector3.right; } }
 
 		public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
 		public Vector3 InverseTransformPoint(Vector3 p) {
@@ -424,20 +404,9 @@ namespace UnityEngine
 			return new Vector3(s.x == 0 ? 0 : l.x / s.x, s.y == 0 ? 0 : l.y / s.y, s.z == 0 ? 0 : l.z / s.z);
 		}
 		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-		public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
 
-		public void Translate(Vector3 d) { Translate(d, Space.Self); }
-		public void Translate(Vector3 d, Space space) { position += space == Space.Self ? rotation * d : d; }
-		public void Rotate(Vector3 euler) { Rotate(euler, Space.Self); }
 		public void Rotate(Vector3 euler, Space space) {
 			Quaternion q = Quaternion.Euler(euler);
-			if (space == Space.Self) localRotationValue = localRotationValue * q;
-			else rotation = q * rotation;
-		}
-		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
-		public void Rotate(Vector3 axis, float angle) { Rotate(axis, angle, Space.Self); }
-		public void Rotate(Vector3 axis, float angle, Space space) {
-			Quaternion q = Quaternion.AngleAxis(angle, axis);
 			if (space == Space.Self) localRotationValue = localRotationValue * q;
 			else rotation = q * rotation;
 		}

@@ -152,7 +152,6 @@ namespace UnityEngine
 		public static float realtimeSinceStartup { get; internal set; }
 		public static float fixedDeltaTime { get; set; } = 0.02f;
 		public static float timeScale { get; set; } = 1f;
-		public static int frameCount { get { return Engine.frame; } }
 	}
 
 	public enum RuntimePlatform { Android }
@@ -229,5 +228,4 @@ namespace UnityEngine
 	public sealed class ExecuteInEditMode : Attribute { }
 	public sealed class ImageEffectTransformsToLDR : Attribute { }
 	public sealed class SerializeField : Attribute { }
-	public sealed class HideInInspector : Attribute { }
 }
