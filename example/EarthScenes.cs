@@ -21,7 +21,7 @@ namespace Example
 			Add<AudioSet>(Obj("earthquakeAudio"), a => a.clips = new[] { Clip("glassCrash1"), Clip("glassCrash2"), Clip("glassCrash3") });
 			Transform marker = EarthMarker("earthquake");
 
-			// The building, pinch-zoomed as a whole; its clips call the effects by their events.
+			// The building, pinch-zoomed as a whole; the grade plays its clips, which call the effects by their events.
 			GameObject model = Obj("model", marker);
 			Add<ZoomPitch>(model, z => { z.minScale = 0.8f; z.maxScale = 3.5f; z.factor = 0.003f; });
 			Transform b = Obj("building", model.transform).transform;
@@ -39,7 +39,6 @@ namespace Example
 				e.glassCrashThree = "glassCrash3";
 			});
 			Animation anim = Add<Animation>(b.gameObject);
-			EarthClip(anim, "three", 2f, 0.5f, 1f, 1.8f);
 			EarthClip(anim, "five", 3f, 1f, 2f, 2.8f);
 			EarthClip(anim, "eight", 5f, 1f, 2.5f, 4.5f);
 			EarthClip(anim, "nine", 6f, 1f, 3f, 5f);
@@ -52,7 +51,7 @@ namespace Example
 			back.from = new Vector3(0, -1100, 0);
 			back.to = new Vector3(0, -700, 0);
 			EarthButton("tapButton", new Vector3(0, -400, 0), ui);
-			Add<MainController>(Obj("earthquakeGame", ui), m => { m.timerValueSprite = timer; m.earthQuakeValueSprite = value; m.startButton = back; });
+			Add<MainController>(Obj("earthquakeGame", ui), m => { m.timerValueSprite = timer; m.earthQuakeValueSprite = value; m.startButton = back; m.buildingAnimation = anim; });
 		}
 
 		static void VolcanoScene() {

@@ -190,9 +190,8 @@ public class CountryDetection : MonoBehaviour {
 			llen = www.text.IndexOf(',', lpos) - 1;
 			string latTxt = www.text.Substring(lpos, llen - lpos);				
 			ipaddress = (www.text.IndexOf("request") + 10);		
-			// Takes a fixed 11 characters after "request", so shorter or longer addresses are cut
-			// or padded with what follows them.
-			string vedemo = www.text.Substring(ipaddress, 11);
+			// Takes the address after "request" up to its closing quote.
+			string vedemo = www.text.Substring(ipaddress, www.text.IndexOf('"', ipaddress) - ipaddress);
 			ipaddessformat = vedemo;
 			PlayerPrefs.SetString("IPADDRESS",ipaddessformat);
 			if(!Single.TryParse(latTxt, System.Globalization.NumberStyles.Any, CultureInfo.InvariantCulture.NumberFormat, out lat)) {

@@ -143,10 +143,10 @@ public class DTMTrackableEventHandler : MonoBehaviour, ITrackableEventHandler
 	}
 	/// <summary>
 	/// Mirrors OnTrackingLost so a sighting still running at unload is added and saved. The null
-	/// check covers the case where Start never ran.
+	/// check covers the case where Start never ran; a stopped sighting was added when it was lost.
 	/// </summary>
 	void OnDestroy(){
-		if (s != null) {
+		if (s != null && s.IsRunning) {
 			s.Stop(); 
 			timer = timer + s.ElapsedMilliseconds/1000;
 			if( s.ElapsedMilliseconds >1000){

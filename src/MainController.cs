@@ -14,6 +14,7 @@ public class MainController : MonoBehaviour {
 	bool startClicked;
 	bool isRunning = true;
 	public TweenPosition startButton;
+	public Animation buildingAnimation;
 	// Use this for initialization
 	void Start () {
 	
@@ -27,6 +28,7 @@ public class MainController : MonoBehaviour {
 			timerValueSprite.fillAmount = timerValue/10;
 			if(timerValue<0 && isRunning)
 			{
+				isRunning = false;
 				StartCoroutine(playAnimations());
 			}
 			else if(isPushing)
@@ -60,7 +62,8 @@ public class MainController : MonoBehaviour {
 	}
 	IEnumerator playAnimations()
 	{
-		// One degree per 10 points, from 1 below 10 to 10 from 90 to 100.
+		// One degree per 10 points, from 1 below 10 to 10 from 90 up; degrees 5, 8 and 9 play the
+		// building's clip of that number.
 		if(earthquakeValue>0 && earthquakeValue <10)
 		{
 			Debug.Log("1 Degree");
@@ -80,6 +83,7 @@ public class MainController : MonoBehaviour {
 		else if(earthquakeValue>=40 && earthquakeValue <50)
 		{
 			Debug.Log("5 Degree");
+			buildingAnimation.Play("five");
 		}
 		else if(earthquakeValue>=50 && earthquakeValue <60)
 		{
@@ -92,12 +96,14 @@ public class MainController : MonoBehaviour {
 		else if(earthquakeValue>=70 && earthquakeValue <80)
 		{
 			Debug.Log("8 Degree");
+			buildingAnimation.Play("eight");
 		}
 		else if(earthquakeValue>=80 && earthquakeValue <90)
 		{
 			Debug.Log("9 Degree");
+			buildingAnimation.Play("nine");
 		}
-		else if(earthquakeValue>=90 && earthquakeValue <100)
+		else if(earthquakeValue>=90)
 		{
 			Debug.Log("10 Degree");
 		}

@@ -1,11 +1,14 @@
 // The earthquake, volcano and restless planet scenes: jobs 16-19, 21 and 24, and the timed marker hide.
 using System.Linq;
+using System.Threading;
 using UnityEngine;
 using Xunit;
 
 public class EarthTests : GameTest
 {
 	static T Get<T>(string name) { return GameObject.Find(name).GetComponent<T>(); }
+	static string[] Grades() { return Engine.Log.Where(l => l.EndsWith(" Degree")).ToArray(); }
+	static void Taps(int n) { Input(Enumerable.Repeat("press earthquakeGame addValueToEarthquake tapButton", n).ToArray()); }
 
 	// The scene loaded and its marker in view (content hides and time stops until then).
 	static void Tracked(string scene) {
@@ -19,18 +22,28 @@ public class EarthTests : GameTest
 		TweenPosition back = Get<TweenPosition>("startButton");
 		Input("press earthquakeGame startGame startButton", "wait 5");
 		Assert.InRange(Get<UISprite>("timerValue").fillAmount, 0.45f, 0.55f);
-		Input(Enumerable.Repeat("press earthquakeGame addValueToEarthquake tapButton", 40).ToArray());
+		Taps(40);
 		Assert.InRange(Get<MainController>("earthquakeGame").earthquakeValue, 30f, 40f);
 		Assert.Equal(0f, back.tweenFactor);
 		Input("wait 4.5");
-		Assert.True(Logged("log: 2 Degree"));
+		Assert.Equal(new[] { "log: 2 Degree" }, Grades());
 		Assert.Equal(1f, back.tweenFactor);
+		// The value carries over: a second round ends above 100.
+		Engine.Log.Clear();
+		Input("press earthquakeGame startGame startButton");
+		Taps(140);
+		Input("wait 5.5");
+		Assert.Equal(new[] { "log: 10 Degree" }, Grades());
+		Assert.True(Get<MainController>("earthquakeGame").earthquakeValue >= 100f);
 	}
 
 	[Fact]
 	public void Job17_EarthquakeEffects() {
 		Tracked("earthquake");
-		Get<Animation>("building").Play("nine");
+		Input("press earthquakeGame startGame startButton");
+		Taps(135);
+		Input("wait 5.6");
+		Assert.Equal(new[] { "log: 9 Degree" }, Grades());
 		Input("wait 1.6");
 		Assert.True(Get<TweenAlpha>("glassCenter").tweenFactor > 0f);
 		Assert.Equal(new[] { "Play glassCrash1", "Play glassCrash2", "Play glassCrash3" }, AudioSource.played.Where(p => p.Contains("glass")));
@@ -134,20 +147,21 @@ public class EarthTests : GameTest
 	}
 
 	[Fact]
-	public void BuildingClipsPickTheirEffects() {
+	public void GradesPickTheBuildingsEffects() {
 		Tracked("earthquake");
-		Animation building = Get<Animation>("building");
-		building.Play("three");
-		Input("wait 2.5");
+		MainController game = Get<MainController>("earthquakeGame");
+		void Round(float value, float after) {
+			game.earthquakeValue = value;
+			Input("press earthquakeGame startGame startButton", "wait 10", "wait " + after);
+		}
+		Round(55, 3);
 		Assert.Null(GameObject.Find("dust1"));
-		Assert.False(Get<ParticleSystem>("smoke1").isPlaying);
-		building.Play("five");
-		Input("wait 3.5");
+		Assert.False(Get<Animation>("building").isPlaying || Get<ParticleSystem>("smoke1").isPlaying);
+		Round(45, 3.5f);
 		Assert.NotNull(GameObject.Find("dust1"));
 		Assert.True(Get<ParticleSystem>("smoke1").isPlaying && !Get<ParticleSystem>("smoke2").isPlaying);
 		Assert.Equal(0f, Get<TweenAlpha>("glassTop").tweenFactor);
-		building.Play("eight");
-		Input("wait 2");
+		Round(75, 2);
 		Assert.NotNull(GameObject.Find("dust2"));
 		Assert.True(Get<ParticleSystem>("smoke2").isPlaying && !Get<ParticleSystem>("smoke3").isPlaying);
 		Assert.True(Get<TweenAlpha>("glassTop").tweenFactor > 0f && Get<TweenAlpha>("glassCenter").tweenFactor == 0f);
@@ -174,7 +188,10 @@ public class EarthTests : GameTest
 	public void LostMarkerHidesAfterItsWait() {
 		Tracked("volcano");
 		UIPanel panel = Get<UIPanel>("volcanoUI");
-		Input("marker volcano lost", "wait 0.5", "marker volcano found", "wait 1");
+		Thread.Sleep(1100);
+		Input("marker volcano lost");
+		Assert.Equal(1, PlayerPrefs.GetInt("volcanocounter"));
+		Input("wait 0.5", "marker volcano found", "wait 1");
 		Assert.True(panel.enabled);
 		Assert.Equal(1f, Time.timeScale);
 		Input("marker volcano lost", "wait 1.1");

@@ -68,7 +68,7 @@ public class StartTests : GameTest
 		Assert.True(Drawn("label United Kingdom, Europe"));
 		Assert.Equal("GB", PlayerPrefs.GetString("CountryCode"));
 		Assert.Equal("United Kingdom", PlayerPrefs.GetString("CountryName"));
-		Assert.StartsWith("127.0.0.1", PlayerPrefs.GetString("IPADDRESS"));
+		Assert.Equal("127.0.0.1", PlayerPrefs.GetString("IPADDRESS"));
 		Input("wait 1.6");
 		Assert.Equal("country", Application.loadedLevelName);
 		Input("wait 0.3");
