@@ -13,8 +13,20 @@ namespace Example
 		static Vector2 finger;
 
 		public static int Main(string[] args) {
+			// The phone: its system language and screen, e.g. --language Korean --screen 480x800.
+			string scene = "permission";
+			for (int i = 0; i < args.Length; i++) {
+				if (args[i] == "--language" && i + 1 < args.Length) Application.systemLanguage = (SystemLanguage)Enum.Parse(typeof(SystemLanguage), args[++i]);
+				else if (args[i] == "--screen" && i + 1 < args.Length) {
+					string[] size = args[++i].Split('x');
+					Screen.width = int.Parse(size[0]);
+					Screen.height = int.Parse(size[1]);
+				}
+				else scene = args[i];
+			}
+			Engine.realTime = true;
 			Scenes.Register();
-			Engine.LoadScene(args.Length > 0 ? args[0] : "permission");
+			Engine.LoadScene(scene);
 			Engine.Step(Frame);
 			string line;
 			while (!Engine.quit && (line = Console.ReadLine()) != null) {

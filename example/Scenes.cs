@@ -32,6 +32,8 @@ namespace Example
 			foreach (UILabel l in Engine.FindAll<UILabel>()) Console.WriteLine("label " + l.name + ": " + l.text);
 			foreach (UISprite s in Engine.FindAll<UISprite>()) Console.WriteLine("sprite " + s.name + ": " + s.spriteName);
 			foreach (string d in GUI.drawn) Console.WriteLine("gui " + d);
+			foreach (ParticleSystem p in Engine.FindAll<ParticleSystem>()) Console.WriteLine("particles " + p.name + (p.isPlaying ? ": playing" : ""));
+			foreach (Animation a in Engine.FindAll<Animation>()) if (a.isPlaying) Console.WriteLine("animation " + a.name);
 		}
 
 		static GameObject Obj(string name, Transform parent = null) { return Obj(name, Vector3.zero, parent); }

@@ -99,6 +99,8 @@ namespace Example
 			Add<TapToMoveSimple>(tornado, t => t.tapOnLayer = 1 << 9);
 			ParticleSystem[] storm = new[] { "HeatHaze", "Rain", "StormClouds", "ColdFront", "Hail" }
 				.Select((n, k) => Add<ParticleSystem>(Obj(n, new Vector3(0, 3 + k, 0), tornado.transform))).ToArray();
+			// Rain and hail fall.
+			storm[1].transform.localRotation = storm[4].transform.localRotation = Quaternion.Euler(90, 0, 0);
 			Add<WaterHoseParticles>(storm[1].gameObject, w => w.force = 0.3f);
 			ParticleSystem thunder = Add<ParticleSystem>(Obj("Thunder", new Vector3(0, 8, 0), tornado.transform));
 			GameObject funnel = Obj("Funnel", tornado.transform);
@@ -154,6 +156,11 @@ namespace Example
 				ParticleSystem dust = Add<ParticleSystem>(Obj(name + "Dust", c.transform));
 				TriggerAction trail = Add<PlayParticlesTriggerAction>(c, a => a.Particles = dust);
 				Add<VelocityTrigger>(c, v => { v.UseMinVelocity = true; v.MinVelocity = 6; v.ContinuallyTrigger = true; v.TriggerActions = new[] { trail }; });
+				// The twister spins a cow it swirls.
+				ParticleSystem spin = Add<ParticleSystem>(Obj(name + "Spin", c.transform));
+				TriggerAction spinOn = Add<PlayParticlesTriggerAction>(c, a => a.Particles = spin), spinOff = Add<StopParticlesTriggerAction>(c, a => a.Particles = spin);
+				Add<AngularVelocityTrigger>(c, v => { v.UseMinAngularVelocity = true; v.MinAngularVelocity = 3; v.TriggerActions = new[] { spinOn }; });
+				Add<AngularVelocityTrigger>(c, v => { v.UseMaxAngularVelocity = true; v.MaxAngularVelocity = 1; v.TriggerActions = new[] { spinOff }; });
 				return c;
 			}
 			GameObject cow1 = Cow("Cow1", new Vector3(4, 0.5f, -3)), cow2 = Cow("Cow2", new Vector3(7, 0.5f, -6));
@@ -162,20 +169,16 @@ namespace Example
 			car.layer = 8;
 			Add<Rigidbody>(car, r => r.drag = 0.5f);
 			AudioSource skid = Add<AudioSource>(car, a => { a.clip = Clip("skid"); a.loop = true; });
-			ParticleSystem sparks = Add<ParticleSystem>(Obj("Sparks", car.transform));
 			GameObject wreck = Obj("CarWreck", car.transform);
 			Add<Renderer>(wreck);
 			wreck.SetActive(false);
 			Add<SwapDestructableObj>(car, s => s.destroyed = wreck);
 			Add<LimitVelocity>(car, l => l.MaxVelocity = 12);
 			TriggerAction skidOn = Add<PlaySoundTriggerAction>(car, a => a.Sound = skid), skidOff = Add<StopSoundTriggerAction>(car, a => a.Sound = skid);
-			TriggerAction sparksOn = Add<PlayParticlesTriggerAction>(car, a => a.Particles = sparks), sparksOff = Add<StopParticlesTriggerAction>(car, a => a.Particles = sparks);
 			TriggerAction crash = Add<SendMessageTriggerAction>(car, a => { a.MessageTarget = car; a.Message = "Swap"; });
 			Add<VelocityTrigger>(car, v => { v.UseMinVelocity = true; v.MinVelocity = 3; v.TriggerActions = new[] { skidOn }; });
 			Add<VelocityTrigger>(car, v => { v.UseMaxVelocity = true; v.MaxVelocity = 1; v.TriggerActions = new[] { skidOff }; });
-			Add<AngularVelocityTrigger>(car, v => { v.UseMinAngularVelocity = true; v.MinAngularVelocity = 3; v.TriggerActions = new[] { sparksOn }; });
-			Add<AngularVelocityTrigger>(car, v => { v.UseMaxAngularVelocity = true; v.MaxAngularVelocity = 1; v.TriggerActions = new[] { sparksOff }; });
-			Add<VelocityChangeTrigger>(car, v => { v.CalculationSpan = 5; v.UseMinVelocityChange = true; v.MinVelocityChange = 4; v.TriggerActions = new[] { crash }; });
+			Add<VelocityChangeTrigger>(car, v => { v.CalculationSpan = 5; v.UseMinVelocityChange = true; v.MinVelocityChange = 1.5f; v.TriggerActions = new[] { crash }; });
 
 			GameObject tanker = Box("Tanker", new Vector3(-6, 0.5f, -6), new Vector3(1, 1, 2), m);
 			tanker.layer = 8;

@@ -94,6 +94,7 @@ public class NGUIDefaultTrackableEventHandler : MonoBehaviour, Vuforia.ITrackabl
 		// timer when tracking was lost.
 		s.Reset();
 		s.Start();
+		firstRun = false;
 		// The stored totals load only while counter is still zero. After a sighting of more than a
 		// second has been counted, later sightings keep the in-memory totals.
 		if (counter == 0)
@@ -146,8 +147,8 @@ public class NGUIDefaultTrackableEventHandler : MonoBehaviour, Vuforia.ITrackabl
 			counter++;
 			savedHit = true;
 		}
-		// The first call comes from Start, before any sighting, so nothing is logged or saved
-		// then.
+		// Calls before any sighting (from Start and the tracker's first status) log and save
+		// nothing.
 		if (!firstRun)
 		{
 			Debug.Log("ImageTarget " + mTrackableBehaviour.TrackableName + " last detected duration : "+ s.ElapsedMilliseconds/1000 + " seconds.");
@@ -158,7 +159,6 @@ public class NGUIDefaultTrackableEventHandler : MonoBehaviour, Vuforia.ITrackabl
 			PlayerPrefs.SetFloat(mTrackableBehaviour.TrackableName+"timer", timer);
 			PlayerPrefs.SetInt(mTrackableBehaviour.TrackableName+"counter", counter);
 		}
-		firstRun = false;
 		// Disable rendering:
 		foreach (Renderer component in rendererComponents)
 			component.enabled = false;

@@ -29,6 +29,8 @@ public class TornadoTests : GameTest
 
 	[Fact]
 	public void ArContentTracking() {
+		PlayerPrefs.SetInt("tornadocounter", 3);
+		PlayerPrefs.SetFloat("tornadotimer", 4);
 		Load("tornado");
 		Renderer origin = Get<Renderer>("Origin");
 		UIPanel panel = Get<UIPanel>("panelButtons");
@@ -40,11 +42,16 @@ public class TornadoTests : GameTest
 		Thread.Sleep(1100);
 		Input("marker tornado lost");
 		Assert.True(Time.timeScale == 0 && !origin.enabled && !panel.enabled && !button.enabled && !city.isPlaying);
-		Assert.Equal(1, PlayerPrefs.GetInt("tornadocounter"));
-		Assert.Equal(1f, PlayerPrefs.GetFloat("tornadotimer"));
+		Assert.Equal(4, PlayerPrefs.GetInt("tornadocounter"));
+		Assert.Equal(5f, PlayerPrefs.GetFloat("tornadotimer"));
 		Input("marker tornado found", "marker tornado lost", "marker tornado found");
-		Assert.Equal(1, PlayerPrefs.GetInt("tornadocounter"));
+		Assert.Equal(4, PlayerPrefs.GetInt("tornadocounter"));
 		Assert.True(city.isPlaying);
+		// Leaving the scene adds only a sighting still running.
+		Thread.Sleep(1100);
+		Input("marker tornado lost", "press tornadoController OnHome", "wait 0.1");
+		Assert.Equal(5, PlayerPrefs.GetInt("tornadocounter"));
+		Assert.Equal(6f, PlayerPrefs.GetFloat("tornadotimer"));
 	}
 
 	[Fact]
@@ -85,6 +92,12 @@ public class TornadoTests : GameTest
 		Graze("Cow2", 1);
 		Assert.True(ruins.activeSelf);
 		Storm();
+		// A cow dropped into the lowest phase hears its message without an argument as well.
+		Rigidbody dropped = Get<Rigidbody>("Cow1");
+		dropped.transform.position = GameObject.Find("0").transform.position;
+		Input("wait 0.1");
+		Assert.Equal(0, dropped.gameObject.layer);
+		Assert.DoesNotContain(Engine.Log, l => l.StartsWith("error:"));
 		Rigidbody car = Get<Rigidbody>("Car");
 		car.velocity = new Vector3(-12, 0, 0);
 		Input("wait 1");
@@ -120,10 +133,11 @@ public class TornadoTests : GameTest
 		Seen();
 		Rigidbody car = Get<Rigidbody>("Car"), cow = Get<Rigidbody>("Cow1");
 		car.velocity = new Vector3(0, 0, -6);
-		car.angularVelocity = new Vector3(0, 4, 0);
+		cow.angularVelocity = new Vector3(0, 4, 0);
 		Input("wait 0.1");
 		Assert.Equal(1, Played("Play skid"));
-		Assert.True(Get<ParticleSystem>("Sparks").isPlaying);
+		Assert.True(Get<ParticleSystem>("Cow1Spin").isPlaying);
+		cow.angularVelocity = Vector3.zero;
 		Input("wait 0.4");
 		Assert.True(car.transform.Find("CarWreck").gameObject.activeSelf);
 		Assert.True(Get<ParticleSystem>("Fire").isPlaying && Played("Play explosion") == 1 && !Get<Renderer>("Tanker").enabled);
@@ -196,11 +210,15 @@ public class TornadoTests : GameTest
 	[Fact]
 	public void WaterAndFire() {
 		Seen();
+		Input("press GameCtrl OnPlayFree playFree", "wait 1");
+		Drop(0);
+		Drop(1);
 		GameObject cow = GameObject.Find("Cow2");
 		Ear ear = cow.AddComponent<Ear>();
-		Get<ParticleSystem>("Rain").Hit(cow, cow.transform.position, new Vector3(10, 0, 0));
-		Assert.Equal(3f, cow.GetComponent<Rigidbody>().velocity.x, 3);
-		Assert.Equal(1, ear.heard);
+		cow.transform.position = tornadoAt(0) + Vector3.up * 2;
+		Input("wait 0.5");
+		Assert.Equal(-1.5f, cow.GetComponent<Rigidbody>().velocity.y, 3);
+		Assert.True(ear.heard > 10 && Logged("OnParticleCollision! Cow2"));
 		AudioSource smoke = Get<AudioSource>("ChimneySmoke");
 		Assert.Contains(smoke.clip.name, new[] { "hiss1", "hiss2" });
 		Assert.Equal(1, Played("Play " + smoke.clip.name));
@@ -249,14 +267,14 @@ public class TornadoTests : GameTest
 	public void TriggerBandsFireOncePerEntryAndReArm() {
 		Seen();
 		Rigidbody car = Get<Rigidbody>("Car"), cow = Get<Rigidbody>("Cow2");
-		ParticleSystem sparks = Get<ParticleSystem>("Sparks");
+		ParticleSystem spin = Get<ParticleSystem>("Cow2Spin");
 		car.velocity = new Vector3(5, 0, 0);
-		car.angularVelocity = new Vector3(0, 4, 0);
+		cow.angularVelocity = new Vector3(0, 4, 0);
 		Input("wait 0.2");
-		Assert.True(Played("Play skid") == 1 && sparks.isPlaying);
-		car.velocity = car.angularVelocity = Vector3.zero;
+		Assert.True(Played("Play skid") == 1 && spin.isPlaying);
+		car.velocity = cow.angularVelocity = Vector3.zero;
 		Input("wait 0.1");
-		Assert.False(car.GetComponent<AudioSource>().isPlaying || sparks.isPlaying);
+		Assert.False(car.GetComponent<AudioSource>().isPlaying || spin.isPlaying);
 		car.velocity = new Vector3(5, 0, 0);
 		Input("wait 0.1");
 		Assert.Equal(2, Played("Play skid"));

@@ -141,15 +141,17 @@ namespace UnityEngine
 		}
 		public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
 
-		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
+		// A message sent without an argument reaches only methods without a parameter.
+		internal static readonly object NoArgument = new object();
+		public void SendMessage(string methodName) { SendMessage(methodName, NoArgument, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
+		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, NoArgument, options); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options) {
 			if (!Deliver(methodName, value) && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}
-		public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
+		public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, NoArgument, SendMessageOptions.RequireReceiver); }
+		public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, NoArgument, options); }
 		public void BroadcastMessage(string methodName, object value, SendMessageOptions options) {
 			bool received = false;
 			foreach (GameObject go in Tree(false).ToArray()) received |= go.Deliver(methodName, value);

@@ -23,6 +23,10 @@ namespace UnityEngine
 		public static readonly List<string> Log = new List<string>();
 		/// <summary>Set by Application.Quit.</summary>
 		public static bool quit;
+		/// <summary>Frames run in step with real time, as on the phone: a frame takes at least its length.</summary>
+		public static bool realTime;
+		static readonly System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
+		static double due;
 		/// <summary>Each frame after physics: the physics step of the stand-in (Physics.cs).</summary>
 		internal static Action<float> physicsStep = Physics.Step;
 		static partial void ClearInput();
@@ -78,6 +82,7 @@ namespace UnityEngine
 
 		/// <summary>One frame: Start, FixedUpdate with physics, Update, coroutines, LateUpdate, OnGUI, destroys, scene load.</summary>
 		public static void Step(float seconds = 1f / 30f) {
+			double start = clock.Elapsed.TotalSeconds;
 			frame++;
 			Time.realtimeSinceStartup += seconds;
 			float dt = seconds * Time.timeScale;
@@ -104,6 +109,10 @@ namespace UnityEngine
 			foreach (Object o in pendingDestroy.ToArray()) o.DestroyNow();
 			pendingDestroy.Clear();
 			if (pendingScene != null) LoadPending();
+			if (!realTime) return;
+			due = Math.Max(due, start) + seconds;
+			double ahead = due - clock.Elapsed.TotalSeconds;
+			if (ahead > 0) System.Threading.Thread.Sleep(TimeSpan.FromSeconds(ahead));
 		}
 
 		// Calls each enabled behaviour of the active objects; only Start reaches those not started yet.
@@ -125,7 +134,7 @@ namespace UnityEngine
 				foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 					if (m.Name == name) {
 						ParameterInfo[] p = m.GetParameters();
-						if (p.Length == 0 || (p.Length == 1 && (value == null ? !p[0].ParameterType.IsValueType : p[0].ParameterType.IsInstanceOfType(value))))
+						if (p.Length == 0 || (p.Length == 1 && value != GameObject.NoArgument && (value == null ? !p[0].ParameterType.IsValueType : p[0].ParameterType.IsInstanceOfType(value))))
 							return m;
 					}
 			return null;

@@ -302,11 +302,15 @@ namespace UnityEngine
 		public void Clear() { }
 		public void Clear(bool withChildren) { }
 
-		/// <summary>Stand-in: a particle of this system hit other; sends OnParticleCollision(other) to this system's object.</summary>
-		public void Hit(GameObject other, Vector3 point, Vector3 velocity) {
-			hits.Add(new ParticleCollisionEvent { intersection = point, velocity = velocity, collider = other.GetComponent<Collider>(), other = other });
-			gameObject.Deliver("OnParticleCollision", other);
-			hits.Clear();
+		// A particle of this system hit a collider (Physics.Step): both objects hear OnParticleCollision.
+		internal void Hit(Collider collider, Vector3 point, Vector3 velocity) {
+			GameObject other = collider.gameObject;
+			hits.Add(new ParticleCollisionEvent { intersection = point, velocity = velocity, collider = collider, other = other });
+			try {
+				gameObject.Deliver("OnParticleCollision", other);
+				other.Deliver("OnParticleCollision", gameObject);
+			}
+			finally { hits.Clear(); }
 		}
 		public int GetSafeCollisionEventSize() { return hits.Count; }
 		public int GetCollisionEvents(GameObject go, ParticleCollisionEvent[] collisionEvents) {
@@ -362,13 +366,18 @@ namespace UnityEngine
 			UnPause();
 			startClock = Clock + delay;
 			playing = true;
-			played.Add("Play " + (clip == null ? "" : clip.name));
+			Started("Play ", clip == null ? "" : clip.name, delay);
 		}
 		public void PlayOneShot(AudioClip c) { PlayOneShot(c, 1f); }
 		public void PlayOneShot(AudioClip c, float volumeScale) {
 			if (c == null) { Debug.LogError("PlayOneShot was called with a null AudioClip."); return; }
-			played.Add("OneShot " + c.name);
+			Started("OneShot ", c.name, 0f);
 			oneShotsEnd = Mathf.Max(oneShotsEnd, Clock + c.length);
+		}
+		// The phone would be heard: each sound is printed as it starts.
+		static void Started(string how, string name, float delay) {
+			played.Add(how + name);
+			Console.WriteLine("sound: " + name + (delay > 0f ? " in " + delay.ToString("0.##", CultureInfo.InvariantCulture) + " s" : ""));
 		}
 		public void Stop() {
 			UnPause();

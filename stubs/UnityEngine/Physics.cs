@@ -147,9 +147,13 @@ namespace UnityEngine
 
 		/// <summary>The nearest collider box the ray enters within maxDistance; boxes holding the origin are skipped.</summary>
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) {
+			return Cast(ray, out hitInfo, maxDistance, layerMask, true);
+		}
+		static bool Cast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask, bool triggers) {
 			hitInfo = new RaycastHit();
 			float best = maxDistance;
 			foreach (Collider c in Colliders(layerMask)) {
+				if (c.isTrigger && !triggers) continue;
 				Bounds b = c.bounds;
 				float near = float.NegativeInfinity, far = float.PositiveInfinity;
 				Vector3 normal = Vector3.zero;
@@ -222,6 +226,13 @@ namespace UnityEngine
 			}
 			contacts = now;
 			foreach (Action m in messages) m();
+			// A playing particle system's particles fly along its forward at startSpeed for startLifetime
+			// and hit the first solid collider on the way.
+			foreach (ParticleSystem p in Engine.FindAll<ParticleSystem>())
+				if (p.isPlaying && Cast(new Ray(p.transform.position, p.transform.forward), out RaycastHit hit, p.startSpeed * p.startLifetime, -1, false)) {
+					try { p.Hit(hit.collider, hit.point, p.transform.forward * p.startSpeed); }
+					catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
+				}
 		}
 
 		// Pushes the moving bodies out along the axis of least overlap and stops them moving into each other.

@@ -18,10 +18,17 @@ namespace Vuforia
 		readonly List<ITrackableEventHandler> handlers = new List<ITrackableEventHandler>();
 
 		public string TrackableName { get; set; } = "";
-		public Status CurrentStatus { get; private set; } = Status.NOT_FOUND;
+		public Status CurrentStatus { get; private set; } = Status.UNKNOWN;
 
+		// A handler hears the current status at once, once the tracker has one.
 		public void RegisterTrackableEventHandler(ITrackableEventHandler handler) {
 			if (!handlers.Contains(handler)) handlers.Add(handler);
+			if (CurrentStatus != Status.UNKNOWN) handler.OnTrackableStateChanged(CurrentStatus, CurrentStatus);
+		}
+
+		// The tracker's first frame: a marker the camera has not found yet is NOT_FOUND.
+		void Update() {
+			if (CurrentStatus == Status.UNKNOWN) SetStatus(Status.NOT_FOUND);
 		}
 
 		// The camera found (DETECTED, TRACKED, EXTENDED_TRACKED) or lost (NOT_FOUND) the marker:
