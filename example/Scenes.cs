@@ -34,6 +34,8 @@ namespace Example
 			foreach (string d in GUI.drawn) Console.WriteLine("gui " + d);
 			foreach (ParticleSystem p in Engine.FindAll<ParticleSystem>()) Console.WriteLine("particles " + p.name + (p.isPlaying ? ": playing" : ""));
 			foreach (Animation a in Engine.FindAll<Animation>()) if (a.isPlaying) Console.WriteLine("animation " + a.name);
+			foreach (Rigidbody r in Engine.FindAll<Rigidbody>())
+				if (!r.isKinematic) Console.WriteLine("body " + r.name + " at " + r.transform.position + " moving " + r.velocity + (r.GetComponent<Renderer>() is Renderer v && !v.enabled ? ", hidden" : ""));
 		}
 
 		static GameObject Obj(string name, Transform parent = null) { return Obj(name, Vector3.zero, parent); }
