@@ -144,7 +144,7 @@ namespace UnityEngine
 		internal static void Call(Component c, string name) {
 			if (!(c is MonoBehaviour)) return;
 			if (!messages.TryGetValue((c.GetType(), name), out MethodInfo m))
-				messages[(c.GetType(), name)] = m = FindMethod(c.GetType(), name, null) is MethodInfo f && f.GetParameters().Length == 0 ? f : null;
+				messages[(c.GetType(), name)] = m = FindMethod(c.GetType(), name, GameObject.NoArgument);
 			if (m == null) return;
 			object result;
 			try { result = m.Invoke(c, null); }
