@@ -17,6 +17,7 @@ public class DMController : MonoBehaviour
 	private string userDeviceModel;
 	private string date;
 	private string countryName;
+	private bool sessionSaved;
 	public string mainSceneToLoad;
 	public string permission;
 
@@ -38,8 +39,9 @@ public class DMController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Posts one marker at a time, waiting for each request to finish before clearing its keys. The
-	/// main scene loads only after every marker has been handled.
+	/// Posts one marker at a time, waiting for each request to finish and clearing its keys only
+	/// once the server has taken it. The main scene loads after every marker has been handled, or
+	/// at the first request that fails.
 	/// </summary>
 	IEnumerator StartData ()
 	{
@@ -54,9 +56,11 @@ public class DMController : MonoBehaviour
 				// until a later launch.
 				if (counter > 0 && timer > 3) {
 					yield return StartCoroutine (PostSession (appName, osSystem, countryName, ipNumber, imageTargetName, PlayerPrefs.GetFloat (imageTargetName + "timer"), counter, userDeviceModel, date,PlayerPrefs.GetInt(imageTargetName+"Shared")));
-					PlayerPrefs.DeleteKey (imageTargetName + "timer");
-					PlayerPrefs.DeleteKey (imageTargetName + "counter");
-					PlayerPrefs.DeleteKey (imageTargetName + "Shared");
+					if (sessionSaved) {
+						PlayerPrefs.DeleteKey (imageTargetName + "timer");
+						PlayerPrefs.DeleteKey (imageTargetName + "counter");
+						PlayerPrefs.DeleteKey (imageTargetName + "Shared");
+					}
 				}
 			} else {
 				Debug.Log ("No session data for ImageTarget " + imageTargetName + " since last application launch");
@@ -92,6 +96,7 @@ public class DMController : MonoBehaviour
 		WWW hs_post = new WWW (sendData_url);
 		yield return hs_post; // Wait until the download is done
 		Debug.Log("Loading main menu, Allowed");
+		sessionSaved = string.IsNullOrEmpty (hs_post.error);
 		if (!string.IsNullOrEmpty (hs_post.error)) {
 			Application.LoadLevel (mainSceneToLoad);
 		}

@@ -6,6 +6,7 @@ public class LoaderTrackableEventHandler : MonoBehaviour, Vuforia.ITrackableEven
     public string sceneToLoad;
 
     private Vuforia.TrackableBehaviour mTrackableBehaviour;
+    private bool loading;
 
     void Start()
     {
@@ -40,8 +41,12 @@ public class LoaderTrackableEventHandler : MonoBehaviour, Vuforia.ITrackableEven
 
     private void OnTrackingFound()
     {
-        // Load the Main Scene
-        StartCoroutine(DelayedSceneLoad(sceneToLoad));
+        // Load the Main Scene, once: a later status change while it loads starts no second load.
+        if (!loading)
+        {
+            loading = true;
+            StartCoroutine(DelayedSceneLoad(sceneToLoad));
+        }
 
         // Enable rendering:
         Renderer[] rendererComponents = GetComponentsInChildren<Renderer>(true);

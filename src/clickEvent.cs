@@ -129,14 +129,15 @@ public class clickEvent : MonoBehaviour
 		}
 
 	/// <summary>
-	/// Reads the field hit after waiting. Update overwrites it on every touched frame, so the
-	/// latest raycast decides which button gets buttonUp.
+	/// Keeps the button released, since Update overwrites the field hit on every touched frame
+	/// (with an empty hit on empty space) during the waits.
 	/// </summary>
 	IEnumerator hitAction ()
 	{
+		Collider button = hit.collider;
 		if (hit.collider.tag == "3dButton" && hit.collider.tag != "planet") {
 			yield return new WaitForSeconds (0.3f);
-			hit.collider.gameObject.GetComponent<Renderer> ().material.mainTexture = buttonUp;
+			button.gameObject.GetComponent<Renderer> ().material.mainTexture = buttonUp;
 			// SendMessage needs a changeMaterial receiver on the viewer. A sprite named textName
 			// must exist in the container's atlas.
 			pictureViewer.SendMessage ("changeMaterial", imageName);

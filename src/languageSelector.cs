@@ -89,7 +89,7 @@ public class languageSelector : MonoBehaviour
 			
 			pageSaved = "Kaydedilmiş Sayfa";
 			samplePage = "Örnek sayfa, fotoğraf kütüphanenize kaydedilmiştir. Yazıcınızdan sayfanın çıktısını alabilir ya da uygulamayı denemek üzere ekran üzerinde görüntüleyebilirsiniz.";
-			OK = "Kapalı";
+			OK = "Tamam";
 			error = "Hata!";
 			internetError = "Lütfen İnternet bağlantınızı kontrol edin.";
 			dismiss = "Kapalı";
@@ -254,7 +254,7 @@ public class languageSelector : MonoBehaviour
 			OK = "OK";
 			error = "Chyba!";
 			internetError = "Zkontroluj prosím připojení k internetu.";
-			dismiss = "Zavrieť";
+			dismiss = "Zavřít";
 		}
 
 		else if(Application.systemLanguage == SystemLanguage.Slovak)
@@ -365,7 +365,7 @@ public class languageSelector : MonoBehaviour
 			buyTheBook.spriteName = "buyEng";
 			buyTheBook.MakePixelPerfect();
 
-			pageSaved = "Paged Saved";
+			pageSaved = "Page Saved";
 			samplePage = "Sample page has been saved to your photo library. Print it out or view it on a screen to try out the app.";
 			OK = "OK";
 			error = "Error!";
@@ -485,7 +485,7 @@ public class languageSelector : MonoBehaviour
 			buyTheBook.spriteName = "buyEng";
 			buyTheBook.MakePixelPerfect();
 
-			pageSaved = "Paged Saved";
+			pageSaved = "Page Saved";
 			samplePage = "Sample page has been saved to your photo library. Print it out or view it on a screen to try out the app.";
 			OK = "OK";
 			error = "Error!";
@@ -508,7 +508,7 @@ public class languageSelector : MonoBehaviour
 			buyTheBook.spriteName = "buyEng";
 			buyTheBook.MakePixelPerfect();
 
-			pageSaved = "Paged Saved";
+			pageSaved = "Page Saved";
 			samplePage = "Sample page has been saved to your photo library. Print it out or view it on a screen to try out the app.";
 			OK = "OK";
 			error = "Error!";

@@ -122,10 +122,11 @@ public class menuController : MonoBehaviour {
 		// zero-padded.
 		string filename = string.Format("{0}_{1:dd-MM-yy_HH.mm.s}.png","demoPage2",System.DateTime.Now);
 		
-		// The progress dialog is hidden only when the gallery save succeeds.
-		if(Prime31.EtceteraAndroid.saveImageToGallery("/sdcard/fennelor/demoPage2.png",filename))
+		// The progress dialog is hidden either way; the alert tells only of a gallery save that succeeded.
+		bool saved = Prime31.EtceteraAndroid.saveImageToGallery("/sdcard/fennelor/demoPage2.png",filename);
+		Prime31.EtceteraAndroid.hideProgressDialog();
+		if(saved)
 		{
-			Prime31.EtceteraAndroid.hideProgressDialog();
 			Prime31.EtceteraAndroid.showAlert(pageSaved,samplePage,dismiss);
 		}
 	}

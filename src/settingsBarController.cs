@@ -122,10 +122,9 @@ public class settingsBarController : MonoBehaviour {
 
 		yield return www.bytes;
 			
-		if(Prime31.EtceteraAndroid.saveImageToGallery(externalStorageDirectory + "/iStormAR/" + filename,filename))
-		{
-			Prime31.EtceteraAndroid.hideProgressDialog();
-		}
+		// The progress dialog is hidden whether or not the gallery save succeeds.
+		Prime31.EtceteraAndroid.saveImageToGallery(externalStorageDirectory + "/iStormAR/" + filename,filename);
+		Prime31.EtceteraAndroid.hideProgressDialog();
 
 	}
 

@@ -7,6 +7,7 @@ public class snapShotLoader : MonoBehaviour {
 	public GameObject diskTween;
 	public GameObject emailTween;
 	public GameObject closeTween;
+	private Texture2D shot;
 	
 	IEnumerator OnScreenShot() {
 		yield return new WaitForSeconds(0.5f);
@@ -19,7 +20,10 @@ public class snapShotLoader : MonoBehaviour {
 			// repeat until the file loads.
 			StartCoroutine(OnScreenShot());
 		} else {
-			GetComponent<Renderer>().material.mainTexture = www.texture;
+			// The texture of the snapshot before is let go, as each load makes a new one.
+			Destroy(shot);
+			shot = www.texture;
+			GetComponent<Renderer>().material.mainTexture = shot;
 			// The share buttons slide in and the progress dialog closes only after the texture has
 			// been applied.
 			closeTween.GetComponent<TweenPosition>().enabled = true;

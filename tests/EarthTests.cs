@@ -104,7 +104,8 @@ public class EarthTests : GameTest
 	public void Job21_FactsOnTheGlobe() {
 		Application.systemLanguage = SystemLanguage.German;
 		Tracked("restless");
-		Input("press restlessController OnTsunami tsunamiButton", "tap 391 1240", "wait 1.5");
+		// A touch on empty space during the fact's wait leaves it and the globe's drag working.
+		Input("press restlessController OnTsunami tsunamiButton", "tap 391 1240", "tap 10 10", "wait 1.5");
 		Assert.Equal("japan", Get<Renderer>("factPicture").material.mainTexture.name);
 		Assert.Equal("Copyright: Press Association Images/AP Photo", Get<UILabel>("credit").text);
 		Assert.Equal("japan_ger", Get<UISprite>("factText").spriteName);

@@ -183,8 +183,12 @@ public class StartTests : GameTest
 		Assert.Equal(4, AudioSource.played.Count(p => p == "OneShot thunder"));
 		Input("press menu OnBuy", "press menu OnTry", "wait 1");
 		Assert.Contains(EtceteraAndroid.shown, s => s.StartsWith("webview: http://"));
-		Assert.Contains(EtceteraAndroid.shown, s => s.StartsWith("alert: Paged Saved"));
+		Assert.Contains(EtceteraAndroid.shown, s => s.StartsWith("alert: Page Saved"));
 		Assert.Single(Directory.GetFiles(EtceteraAndroid.galleryFolder, "demoPage2_*.png"));
+		EtceteraAndroid.galleryFolder = Path.Combine(Application.persistentDataPath, "myMarker.png");
+		Input("press menu OnTry", "wait 1");
+		Assert.False(EtceteraAndroid.progressShown);
+		Assert.Single(EtceteraAndroid.shown, s => s.StartsWith("alert: Page Saved"));
 		Input("press menu Onplay", "wait 2.4");
 		Assert.Equal("menu", Application.loadedLevelName);
 		Input("wait 0.2");
@@ -220,8 +224,10 @@ public class StartTests : GameTest
 		GameObject content = GameObject.Find("volcanoContent");
 		Renderer look = content.GetComponent<Renderer>();
 		Collider body = content.GetComponent<Collider>();
+		Example.Scenes.Marker("volcano").SetStatus(Vuforia.TrackableBehaviour.Status.DETECTED);
 		Input("marker volcano found");
 		Assert.True(look.enabled && body.enabled && EtceteraAndroid.progressShown);
+		Assert.Single(EtceteraAndroid.shown, s => s == "progress shown");
 		Input("marker volcano lost");
 		Assert.False(look.enabled || body.enabled);
 		Assert.Equal("volcano", Application.loadedLevelName);

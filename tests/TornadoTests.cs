@@ -180,6 +180,10 @@ public class TornadoTests : GameTest
 		Input("press settingsBar OnDisk", "wait 3");
 		string saved = Directory.GetFiles(AndroidJavaClass.externalStorage, "*.png", SearchOption.AllDirectories).Single();
 		Assert.True(File.Exists(Path.Combine(Prime31.EtceteraAndroid.galleryFolder, Path.GetFileName(saved))));
+		// A gallery that can't be written still lets the progress dialog go.
+		Prime31.EtceteraAndroid.galleryFolder = saved;
+		Input("press settingsBar OnDisk", "wait 3");
+		Assert.False(Prime31.EtceteraAndroid.progressShown);
 		File.Delete(shot);
 		Input("press settingsBar OnPicture");
 		Assert.False(ui.activeSelf || File.Exists(shot));

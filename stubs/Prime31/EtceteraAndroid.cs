@@ -44,13 +44,16 @@ namespace Prime31
 			Show("email: " + toAddress + " | " + subject + " | " + text + " | " + attachmentFilePath);
 		}
 
-		/// <summary>Copies the photo into the gallery folder as title; true if it is there.</summary>
+		/// <summary>Copies the photo into the gallery folder as title; true if it is there, false if the folder can't be written.</summary>
 		public static bool saveImageToGallery(string pathToPhoto, string title) {
 			if (!File.Exists(pathToPhoto)) return false;
 			string folder = galleryFolder ?? Path.GetFullPath(Path.Combine(Application.persistentDataPath, "..", "gallery"));
-			Directory.CreateDirectory(folder);
 			string target = Path.Combine(folder, title);
-			File.Copy(pathToPhoto, target, true);
+			try {
+				Directory.CreateDirectory(folder);
+				File.Copy(pathToPhoto, target, true);
+			}
+			catch (IOException) { return false; }
 			return File.Exists(target);
 		}
 	}

@@ -333,6 +333,7 @@ namespace UnityEngine
 		internal bool done;
 		internal Func<bool> ready = () => true;
 		internal bool endOfFrame;
+		internal Coroutine waiter;
 
 		internal void Stop() { done = true; owner.routines.Remove(this); }
 
@@ -343,13 +344,14 @@ namespace UnityEngine
 			try { more = routine.MoveNext(); }
 			catch (Exception e) { Stop(); Debug.LogException(e); return; }
 			if (done) return;
-			if (!more) { Stop(); return; }
+			// As in the engine, a routine that waits on this one goes on in the same frame.
+			if (!more) { Stop(); waiter?.Resume(); return; }
 			object y = routine.Current;
 			int frame = Engine.frame;
 			endOfFrame = y is WaitForEndOfFrame;
 			switch (y) {
 				case WaitForSeconds w: float until = Time.time + w.seconds; ready = () => Time.time >= until; break;
-				case Coroutine c: ready = () => c.done; break;
+				case Coroutine c: ready = () => c.done; c.waiter = this; break;
 				case WWW www: ready = () => www.isDone; break;
 				case AsyncOperation op: ready = () => op.isDone; break;
 				case WaitForEndOfFrame _: ready = () => true; break;
