@@ -20,9 +20,8 @@ public class AngularVelocityTrigger : MonoBehaviour {
             RigidbodyHandler = GetComponent<Rigidbody>();
         }
         if (TriggerActions == null) {
-            // This default holds one null slot, and ExecuteTriggers would fail on it until an
-            // action is assigned.
-            TriggerActions = new TriggerAction[1];
+            // This default holds no actions until one is assigned.
+            TriggerActions = new TriggerAction[0];
         }
         IsTriggered = false;
     }

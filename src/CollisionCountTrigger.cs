@@ -21,7 +21,7 @@ public class CollisionCountTrigger : MonoBehaviour {
             RigidbodyHandler = GetComponent<Rigidbody>();
         }
         if (TriggerActions == null) {
-            TriggerActions = new TriggerAction[1];
+            TriggerActions = new TriggerAction[0];
         }
         IsTriggered = false;
         CollisionCount = 0;

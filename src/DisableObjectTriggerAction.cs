@@ -18,11 +18,11 @@ public class DisableObjectTriggerAction : TriggerAction{
     private float destroyTime;
 
     /// <summary>
-    /// DestroyDelay is counted in scaled game time from the last ExecuteAction call. Destroy is
-    /// then called every frame after that.
+    /// DestroyDelay is counted in scaled game time from the last ExecuteAction call. When WillDestroy
+    /// is set, Destroy is then called every frame after that.
     /// </summary>
     private void Update() {
-        if (executed && Time.time >= destroyTime) {
+        if (executed && WillDestroy && Time.time >= destroyTime) {
             Destroy(DestroyGameObject);
         }
     }

@@ -355,6 +355,7 @@ public class GameCtrl : MonoBehaviour {
                 if (hit.collider.transform == origin.transform)
                 {
                     origin.GetComponent<Renderer>().material.color = highLight;
+                    highLighted = origin.gameObject;
                 }
                 else
                 {

@@ -16,6 +16,7 @@ public class InteractTriggerTwister : MonoBehaviour {
 	private Vector3 forceRotationPos;
 	private Stopwatch s;
 	private float timeLimit;
+	private int phase; // the twister the object is in, whose direction it follows
 	
 	/// <summary>
 	/// Apply a force in that object when inside a twister
@@ -26,11 +27,11 @@ public class InteractTriggerTwister : MonoBehaviour {
 		{
 			if(s.ElapsedMilliseconds > timeLimit)  // if objects has been inside this twister for too long, move it to the next twister
 			{
-				// Passing 4 assumes at most five phases. With five or fewer entries, this ends the
-				// run at once.
-				NextTwisterPhase(4);
+				// Moves on from the twister it is in; after the last one the object leaves the
+				// sequence. The time limit then counts again for the next twister.
+				NextTwisterPhase(phase);
 				Debug.Log("TimeLimit "+timeLimit/1000f+" reached, go out from twister!");
-				s.Reset();
+				s = Stopwatch.StartNew();
 			}else
 			{
 				GetComponent<Rigidbody>().AddForce(forceDirection*addForceSpeed); // apply a specified amount of force to move our character forward, using MovePosition() in the FixedUpdate will give smoother movement
@@ -73,6 +74,7 @@ public class InteractTriggerTwister : MonoBehaviour {
 		// If a next phase exists, the object aims toward it; otherwise it leaves the sequence.
 		if(currentPhase < twister.Length - 1)
 		{
+			phase = currentPhase + 1;
 			// This value is stored but not read in the shown code.
 			forceRotationPos = new Vector3(twister[currentPhase+1].position.x,twister[currentPhase+1].position.y * 0.5f,twister[currentPhase+1].position.z);
 			Vector3 perturbationAngle = new Vector3(Random.Range(-1f,1f),0,Random.Range(-1f,1f));

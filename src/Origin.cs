@@ -39,6 +39,7 @@ public class Origin : MonoBehaviour
 
 	public void Reset()
 	{
+		StopAllCoroutines();
 		moveUVScript.Reset();
 		rotateScript.Reset();
 		t = 0f;

@@ -3,7 +3,7 @@ using UnityEngine;
 public class Rotate : MonoBehaviour
 {
     // Handling spin speed
-    private float startSpeed;
+    private float startSpeed = 1.0f;
     private float currentSpeed;
 	public float speed = 1.0f;        
 

@@ -34,8 +34,7 @@ public class SpawnExplosionTriggerAction : TriggerAction{
             // The sign is negative, the same as at spawn.
             triggerForce.Magnitude = -Mathf.Lerp(Magnitude, 0, lerp * lerp);
             // The temporary force object is removed once Duration has passed. A new ExecuteAction
-            // call while one is still running replaces the reference, so the earlier object is
-            // never destroyed here.
+            // call while one is still running removes the earlier object first.
             if (lerp >= 1) {
                 Destroy(triggerForceObject);
                 spawned = false;
@@ -48,6 +47,9 @@ public class SpawnExplosionTriggerAction : TriggerAction{
     /// acting on the listed bodies. Empty mask arrays are set so the manager has no null lists.
     /// </summary>
     public override void ExecuteAction(float amount = 1.0f) {
+        if (spawned) {
+            Destroy(triggerForceObject);
+        }
         triggerForceObject = new GameObject();
         triggerForceManager = triggerForceObject.AddComponent<ForceManager>();
         triggerForce = triggerForceObject.AddComponent<PointForce>();

@@ -54,13 +54,13 @@ public class Spawner : IZSingleton<Spawner>
 			do
 			{
 				Vector2 myPosition = Random.insideUnitCircle*spawnCircleRadius;
-				targetPosition = spawnCenter.position + new Vector3(myPosition.x, 0, myPosition.y);
+				// The circle point, raised by this spawner's height, is where the copy will stand.
+				targetPosition = spawnCenter.position + new Vector3(myPosition.x, transform.position.y, myPosition.y);
 				checkResult = Physics.OverlapSphere(targetPosition, prefabRadius, checkCollisionOnLayer);
 				
 			}while(checkResult.Length > 0 && s.ElapsedMilliseconds < 4000);
 			
-			// Spawns at the circle point, raised by this spawner's height.
-			var go = Instantiate(prefab, targetPosition + (Vector3.up*transform.position.y), Quaternion.identity) as GameObject;
+			var go = Instantiate(prefab, targetPosition, Quaternion.identity) as GameObject;
 			go.name = (counter+1).ToString();
 			go.transform.parent = this.transform;
 			

@@ -88,8 +88,8 @@ public class TapToMoveSimple : MonoBehaviour {
                                                                   Time.deltaTime*_speed*stepPerSpeedMultiplier));
         }
         else {
-            // The target's height is dropped before facing it.
-            Vector3 offs = new Vector3(targetPoint.x, 0.0f, targetPoint.z);
+            // The target is faced at the object's own height, so it turns level.
+            Vector3 offs = new Vector3(targetPoint.x, transform.position.y, targetPoint.z);
             Quaternion newRotation= Quaternion.LookRotation(offs-transform.position);
             transform.rotation= Quaternion.Slerp(transform.rotation, newRotation, Time.deltaTime*_speed*dampingRotation);
 
@@ -144,12 +144,12 @@ public class TapToMoveSimple : MonoBehaviour {
     }
 
     public void ExternalDriven(Vector3 destination, float speedOverride) {
+        // maxSpeed is saved on the first drive and restored only on arrival.
+        if(!isExternalDriven) restoreMaxSpeed= maxSpeed;
         isExternalDriven=true;
         enableMovement=true;
         target=destination;
         isMoving=true;
-        // maxSpeed is saved here and restored only on arrival.
-        restoreMaxSpeed= maxSpeed;
         maxSpeed=speedOverride;
     }
 }

@@ -34,7 +34,7 @@ public class VelocityChangeTrigger : MonoBehaviour {
         }
         
         if (TriggerActions == null) {
-            TriggerActions = new TriggerAction[1];
+            TriggerActions = new TriggerAction[0];
         }        
         
         // CalculationSpan must be at least 1, or the ring writes below fail. The buffer starts

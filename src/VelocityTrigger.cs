@@ -21,7 +21,7 @@ public class VelocityTrigger : MonoBehaviour {
         }
 
         if (TriggerActions == null) {
-            TriggerActions = new TriggerAction[1];
+            TriggerActions = new TriggerAction[0];
         }
         IsTriggered = false;
     }

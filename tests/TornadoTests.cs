@@ -98,6 +98,10 @@ public class TornadoTests : GameTest
 		Input("wait 0.1");
 		Assert.Equal(0, dropped.gameObject.layer);
 		Assert.DoesNotContain(Engine.Log, l => l.StartsWith("error:"));
+		// Taken off the board, it is pushed on through the three twisters at their time limits.
+		dropped.useGravity = false;
+		dropped.transform.position = new Vector3(40, 40, 40);
+		System.Func<float> push = () => { dropped.velocity = Vector3.zero; Input("wait 0.1"); return dropped.velocity.magnitude; };
 		Rigidbody car = Get<Rigidbody>("Car");
 		car.velocity = new Vector3(-12, 0, 0);
 		Input("wait 1");
@@ -108,9 +112,13 @@ public class TornadoTests : GameTest
 		for (int f = 0; f < 150 && cow.gameObject.layer != 0; f++) Engine.Step();
 		Assert.Equal(0, cow.gameObject.layer);
 		Assert.True((cow.transform.position - tornadoAt(0)).magnitude < 4.5f);
-		Thread.Sleep(4100);
+		Thread.Sleep(5100);
 		Input("wait 0.1");
 		Assert.True(Logged("reached, go out from twister"));
+		Assert.True(push() > 0.1f);
+		Thread.Sleep(5100);
+		Input("wait 0.1");
+		Assert.Equal(0f, push());
 		GameObject house = GameObject.Find("Houses").transform.GetChild(1).gameObject;
 		house.transform.position = tornadoAt(2.5f);
 		Input("wait 0.1");
@@ -145,6 +153,19 @@ public class TornadoTests : GameTest
 		Assert.Empty(Engine.FindAll<PointForce>());
 		Input("wait 3");
 		Assert.Null(GameObject.Find("Tanker"));
+
+		// A second blast within the first one's time ends both; a tanker kept by WillDestroy stays.
+		Seen();
+		SpawnExplosionTriggerAction blast = Get<SpawnExplosionTriggerAction>("Tanker");
+		DisableObjectTriggerAction disable = Get<DisableObjectTriggerAction>("Tanker");
+		disable.WillDestroy = false;
+		blast.ExecuteAction();
+		Input("wait 0.1");
+		blast.ExecuteAction();
+		disable.ExecuteAction();
+		Input("wait 3");
+		Assert.Empty(Engine.FindAll<PointForce>());
+		Assert.NotNull(GameObject.Find("Tanker"));
 	}
 
 	[Fact]
@@ -209,6 +230,14 @@ public class TornadoTests : GameTest
 		vane.speed = 0;
 		Input("press Houses ResetSpawn");
 		Assert.Equal(90f, vane.speed);
+		// Raised, the spawner looks for room at the height where it places the copies.
+		houses.position = new Vector3(0, 3, 0);
+		houses.GetComponent<Spawner>().Spawn(6);
+		Input("wait 1.5");
+		placed = houses.Cast<Transform>().Select(h => h.GetComponent<Collider>().bounds).ToArray();
+		Assert.Equal(11, placed.Length);
+		for (int i = 0; i < placed.Length; i++)
+			for (int j = 0; j < i; j++) Assert.False(placed[i].Intersects(placed[j]));
 	}
 
 	[Fact]
