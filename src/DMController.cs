@@ -97,7 +97,7 @@ public class DMController : MonoBehaviour
 		yield return hs_post; // Wait until the download is done
 		Debug.Log("Loading main menu, Allowed");
 		sessionSaved = string.IsNullOrEmpty (hs_post.error);
-		if (!string.IsNullOrEmpty (hs_post.error)) {
+		if (!sessionSaved) {
 			Application.LoadLevel (mainSceneToLoad);
 		}
 	}

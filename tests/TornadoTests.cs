@@ -220,12 +220,15 @@ public class TornadoTests : GameTest
 		Input("wait 0.25");
 		Assert.Equal(2, houses.childCount);
 		Input("wait 1");
-		Bounds[] placed = houses.Cast<Transform>().Select(h => h.GetComponent<Collider>().bounds).ToArray();
-		Assert.Equal(5, placed.Length);
-		for (int i = 0; i < placed.Length; i++) {
-			Assert.InRange(new Vector2(placed[i].center.x, placed[i].center.z - 5).magnitude, 0f, 4.001f);
-			for (int j = 0; j < i; j++) Assert.False(placed[i].Intersects(placed[j]));
+		void Scattered(int count) {
+			Bounds[] placed = houses.Cast<Transform>().Select(h => h.GetComponent<Collider>().bounds).ToArray();
+			Assert.Equal(count, placed.Length);
+			for (int i = 0; i < placed.Length; i++) {
+				Assert.InRange(new Vector2(placed[i].center.x, placed[i].center.z - 5).magnitude, 0f, 4.001f);
+				for (int j = 0; j < i; j++) Assert.False(placed[i].Intersects(placed[j]));
+			}
 		}
+		Scattered(5);
 		Rotate vane = houses.GetChild(0).Find("Vane").GetComponent<Rotate>();
 		vane.speed = 0;
 		Input("press Houses ResetSpawn");
@@ -234,10 +237,7 @@ public class TornadoTests : GameTest
 		houses.position = new Vector3(0, 3, 0);
 		houses.GetComponent<Spawner>().Spawn(6);
 		Input("wait 1.5");
-		placed = houses.Cast<Transform>().Select(h => h.GetComponent<Collider>().bounds).ToArray();
-		Assert.Equal(11, placed.Length);
-		for (int i = 0; i < placed.Length; i++)
-			for (int j = 0; j < i; j++) Assert.False(placed[i].Intersects(placed[j]));
+		Scattered(11);
 	}
 
 	[Fact]
