@@ -191,8 +191,7 @@ public class CountryDetection : MonoBehaviour {
 			string latTxt = www.text.Substring(lpos, llen - lpos);				
 			ipaddress = (www.text.IndexOf("request") + 10);		
 			// Takes the address after "request" up to its closing quote.
-			string vedemo = www.text.Substring(ipaddress, www.text.IndexOf('"', ipaddress) - ipaddress);
-			ipaddessformat = vedemo;
+			ipaddessformat = www.text.Substring(ipaddress, www.text.IndexOf('"', ipaddress) - ipaddress);
 			PlayerPrefs.SetString("IPADDRESS",ipaddessformat);
 			if(!Single.TryParse(latTxt, System.Globalization.NumberStyles.Any, CultureInfo.InvariantCulture.NumberFormat, out lat)) {
 				lat = 0f;	

@@ -87,7 +87,7 @@ public class VelocityChangeTrigger : MonoBehaviour {
         maxLoggedVDiff = (vDiff.magnitude > maxLoggedVDiff) ? vDiff.magnitude : maxLoggedVDiff;
         maxLoggedAVDiff = (avDiff.magnitude > maxLoggedAVDiff) ? avDiff.magnitude : maxLoggedAVDiff;
         // Checks wait until the buffer has been filled with real samples.
-        if (Time.time > Time.fixedDeltaTime * (float)CalculationSpan + startTime) {
+        if (Time.time > Time.fixedDeltaTime * CalculationSpan + startTime) {
             // All enabled limits are exclusive and must hold together. If no limit is enabled, the
             // trigger fires on every step.
             if (UseMinVelocityChange && vDiff.magnitude <= MinVelocityChange) {
