@@ -1,4 +1,5 @@
-// The earthquake, volcano and restless planet scenes: jobs 16-19, 21 and 24, and the timed marker hide.
+// The earthquake, volcano and restless planet scenes: the tap game, its effects, the volcano, the views,
+// the facts, pinch zoom and the timed marker hide.
 using System.Linq;
 using System.Threading;
 using UnityEngine;
@@ -17,7 +18,7 @@ public class EarthTests : GameTest
 	}
 
 	[Fact]
-	public void Job16_EarthquakeTapGame() {
+	public void EarthquakeTapGame() {
 		Tracked("earthquake");
 		TweenPosition back = Get<TweenPosition>("startButton");
 		Input("press earthquakeGame startGame startButton", "wait 5");
@@ -38,7 +39,7 @@ public class EarthTests : GameTest
 	}
 
 	[Fact]
-	public void Job17_EarthquakeEffects() {
+	public void EarthquakeEffects() {
 		Tracked("earthquake");
 		Input("press earthquakeGame startGame startButton");
 		Taps(135);
@@ -57,7 +58,7 @@ public class EarthTests : GameTest
 	}
 
 	[Fact]
-	public void Job18_Volcano() {
+	public void Volcano() {
 		Tracked("volcano");
 		int shakes = Handheld.vibrations;
 		Material flow = Get<Renderer>("volcanoFullFlow").sharedMaterial;
@@ -83,7 +84,7 @@ public class EarthTests : GameTest
 	}
 
 	[Fact]
-	public void Job19_RestlessPlanetViews() {
+	public void RestlessPlanetViews() {
 		Tracked("restless");
 		Material flow = Get<Renderer>("plates").sharedMaterial;
 		GameObject japan = GameObject.Find("japan"), katrina = GameObject.Find("katrina");
@@ -101,7 +102,7 @@ public class EarthTests : GameTest
 	}
 
 	[Fact]
-	public void Job21_FactsOnTheGlobe() {
+	public void FactsOnTheGlobe() {
 		Application.systemLanguage = SystemLanguage.German;
 		Tracked("restless");
 		// A touch on empty space during the fact's wait leaves it and the globe's drag working.
@@ -122,7 +123,7 @@ public class EarthTests : GameTest
 	}
 
 	[Fact]
-	public void Job24_PinchZoom() {
+	public void PinchZoom() {
 		Tracked("earthquake");
 		Transform model = GameObject.Find("model").transform;
 		Input("pinch 300 500 0.5");

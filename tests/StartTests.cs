@@ -23,13 +23,13 @@ public class StartTests : GameTest
 	void Offline() { Web().Stop(); }
 
 	[Fact]
-	public void Job01_PassThroughStart() {
+	public void PassThroughStart() {
 		Load("permission");
 		Assert.Equal("dtm", Application.loadedLevelName);
 	}
 
 	[Fact]
-	public void Job02_SessionStatisticsUpload() {
+	public void SessionStatisticsUpload() {
 		Web();
 		PlayerPrefs.SetString("CountryName", "United Kingdom");
 		PlayerPrefs.SetString("IPADDRESS", "127.0.0.1");
@@ -61,7 +61,7 @@ public class StartTests : GameTest
 	}
 
 	[Fact]
-	public void Job03_CountryDetection() {
+	public void CountryDetectionByAddress() {
 		Web();
 		Load("country");
 		Input("wait 0.2");
@@ -85,7 +85,7 @@ public class StartTests : GameTest
 	}
 
 	[Fact]
-	public void Job04_CountryDisplayAndManualEntry() {
+	public void CountryDisplayAndManualEntry() {
 		Web();
 		Load("country");
 		Input("wait 0.2");
@@ -115,7 +115,7 @@ public class StartTests : GameTest
 	}
 
 	[Fact]
-	public void Job05_LocatorOnTheGlobe() {
+	public void LocatorOnTheGlobe() {
 		Web();
 		Load("country");
 		Input("wait 0.1");
@@ -125,7 +125,7 @@ public class StartTests : GameTest
 	}
 
 	[Fact]
-	public void Job06_RegionalWebSite() {
+	public void RegionalWebSite() {
 		Web();
 		PlayerPrefs.SetString("CountryCode", "NZ");
 		Load("menu");
@@ -144,7 +144,7 @@ public class StartTests : GameTest
 	}
 
 	[Fact]
-	public void Job07_MenuLanguage() {
+	public void MenuLanguage() {
 		Offline();
 		Application.systemLanguage = SystemLanguage.Korean;
 		Load("menu");
@@ -173,7 +173,7 @@ public class StartTests : GameTest
 	}
 
 	[Fact]
-	public void Job08_MainMenu() {
+	public void MainMenu() {
 		Web();
 		Load("menu");
 		Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "myMarker.png")));
@@ -198,7 +198,7 @@ public class StartTests : GameTest
 	}
 
 	[Fact]
-	public void Job09_SceneChanges() {
+	public void SceneChanges() {
 		Offline();
 		Load("switcher");
 		Assert.True(EtceteraAndroid.progressShown);
@@ -219,7 +219,7 @@ public class StartTests : GameTest
 	}
 
 	[Fact]
-	public void Job10_MarkerLoader() {
+	public void MarkerLoader() {
 		Load("loader");
 		GameObject content = GameObject.Find("volcanoContent");
 		Renderer look = content.GetComponent<Renderer>();
@@ -234,7 +234,7 @@ public class StartTests : GameTest
 	}
 
 	[Fact]
-	public void Job22_ResolutionSwitch() {
+	public void ResolutionSwitch() {
 		foreach (int width in new[] { 480, 481 }) {
 			Screen.width = width;
 			Engine.Log.Clear();
